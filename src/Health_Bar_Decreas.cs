@@ -35,8 +35,9 @@ public class Health_Bar_Decreas : MonoBehaviour
             Debug.Log ("attack");
         }
         // Exact comparison works because Slider clamps its value to its minimum, so repeated 0.3
-        // steps (1.0, 0.7, 0.4, 0.1, then clamped 0) land on zero when the minimum is zero.
-        if (Healthslider.value == 0.0f) {
+        // steps (1.0, 0.7, 0.4, 0.1, then clamped 0) land on zero when the minimum is zero. The
+        // navigation is switched off at death, so later hits do not die again.
+        if (Healthslider.value == 0.0f && random_nav.enabled) {
             random_nav.enabled = false;
             anim.SetTrigger ("die");
             // Clearing the tag stops tag-based lookups from treating the body as a live target.

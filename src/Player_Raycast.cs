@@ -79,7 +79,7 @@ public class Player_Raycast : MonoBehaviour
         }
         else
         {
-          
+            CRosshair.GetComponent<Image>().color = Color.white;
         }
         Debug.DrawRay(raycast_object.transform.position, forward * ray_range, Color.red);
         

@@ -19,9 +19,7 @@ public class Typer : MonoBehaviour {
     }
 	
     public IEnumerator WriteText(string words) {
-        // Writes to this object's own Text, which may differ from UIText; with no Text here, the
-        // first assignment throws.
-        Text textbox = gameObject.GetComponent<Text>();
+        Text textbox = UIText;
         //type is done here!
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < words.Length; i++){

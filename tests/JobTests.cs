@@ -60,8 +60,12 @@ public class JobTests
     public void MissionTypesOutOneCharacterAtATime()
     {
         Play(1);
+        var box = new GameObject("Box").AddComponent<Text>();
+        box.text = "Go";
+        new GameObject("Typer").AddComponent<Typer>().UIText = box;
         Scene.Pass(Scene.step);
         Assert.Equal("K", Mission.text);
+        Assert.Equal("G", box.text);
         Scene.Pass(0.06);
         Assert.Equal("Ki", Mission.text);
         Scene.Pass(2);
@@ -143,6 +147,7 @@ public class JobTests
         Assert.False(gazelle.GetComponent<Rendom_NevMesh>().enabled);
         Assert.Contains("die", gazelle.GetComponent<Animator>().triggers);
         Assert.Equal("Untagged", gazelle.tag);
+        gazelle.GetComponent<Health_Bar_Decreas>().Death_OFEnemy();
         Scene.Pass(1);
         Assert.Equal("1", player.total_objective.text);
         Assert.True(Complete);
