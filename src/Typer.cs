@@ -19,14 +19,12 @@ public class Typer : MonoBehaviour {
     }
 	
     public IEnumerator WriteText(string words) {
-        Text textbox = UIText;
         //type is done here!
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < words.Length; i++){
-            char ch = words[i];
-            sb.Append(ch);
+            sb.Append(words[i]);
 
-            textbox.text = sb.ToString();
+            UIText.text = sb.ToString();
             yield return new WaitForSeconds(0.05f);
 
         }
