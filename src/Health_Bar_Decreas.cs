@@ -43,7 +43,7 @@ public class Health_Bar_Decreas : MonoBehaviour
             // Clearing the tag stops tag-based lookups from treating the body as a live target.
             gameObject.tag = "Untagged";
             StartCoroutine (Delay_For_Death ());
-            StartCoroutine (Delay_For_DisplyGameObject ());
+            StartCoroutine (Delay_For_HideGameObject ());
            Debug.Log ("gameover");
         }
 
@@ -74,7 +74,7 @@ public class Health_Bar_Decreas : MonoBehaviour
             gameObject.transform.GetComponent<Animation> ().Play ("Death");
             gameObject.GetComponent<BoxCollider> ().enabled = false;
             gameObject.tag = "Untagged";
-            StartCoroutine (Delay_For_DisplyGameObject ());
+            StartCoroutine (Delay_For_HideGameObject ());
             break;
         }
        
@@ -91,7 +91,7 @@ public class Health_Bar_Decreas : MonoBehaviour
         Level_Objective.GetComponent<LevelEnemiesMgr> ().UpdateKillStatus ();
     }
 
-    IEnumerator Delay_For_DisplyGameObject (){
+    IEnumerator Delay_For_HideGameObject (){
         yield return new WaitForSeconds (4);
         gameObject.SetActive (false);
 
