@@ -11,7 +11,7 @@ public class Player_Raycast : MonoBehaviour
     public GameObject raycast_object;
     public GameObject Bulet;
     public float Bulet_Forward_Force;
-    RaycastHit Hitt;
+    RaycastHit hit;
     public GameObject MainCAmera;
     public GameObject MainCamra_Edy;
     public GameObject Canves_Shoot;
@@ -46,7 +46,7 @@ public class Player_Raycast : MonoBehaviour
     public AudioClip deathSound;
     public AudioClip FireSound;
     bool IsPlaySound = true;
-    string Name_Value;
+    string Vehicle_Name;
     // Use this for initialization
     void Start()
     {
@@ -63,12 +63,12 @@ public class Player_Raycast : MonoBehaviour
     public void Raycat_hit()
     {
         Vector3 forward = raycast_object.transform.TransformDirection(Vector3.forward);
-        // Hitt is a field, not a local. ShootAction reads whatever the latest physics-step ray
+        // hit is a field, not a local. ShootAction reads whatever the latest physics-step ray
         // stored here.
-        if (Physics.Raycast(raycast_object.transform.position, forward, out Hitt, ray_range, layerMask))
+        if (Physics.Raycast(raycast_object.transform.position, forward, out hit, ray_range, layerMask))
         {
             
-            if (Hitt.collider.tag == "enemy")
+            if (hit.collider.tag == "enemy")
             {
                 CRosshair.GetComponent<Image>().color = Color.red;
             }
@@ -121,22 +121,22 @@ public class Player_Raycast : MonoBehaviour
         MuzzleFlash.SetActive(true);
         StartCoroutine(MuzzleOff(0.2f));
         // The collider check lets a shot with no stored hit pass without effect.
-        if (Hitt.collider && Hitt.collider.tag == "enemy")
+        if (hit.collider && hit.collider.tag == "enemy")
         {
-            Debug.Log(Hitt.collider.name + "enmy");
-            Hitt.collider.GetComponent<Animator>().SetBool("Death", true);
+            Debug.Log(hit.collider.name + "enmy");
+            hit.collider.GetComponent<Animator>().SetBool("Death", true);
             // Each enemy counts only once. The tag is cleared below, so shots during the 6 s
             // destroy delay fail the "enemy" test.
             Total_enemy_Killed++;
             
             // Only direct children are searched, and every child named exactly "Arrow" is hidden.
-            foreach(Transform childern in Hitt.collider.gameObject.transform)
+            foreach(Transform child in hit.collider.gameObject.transform)
             {
-                if(childern.gameObject.name.Equals("Arrow"))
+                if(child.gameObject.name.Equals("Arrow"))
                 {
-                    childern.gameObject.SetActive(false);
+                    child.gameObject.SetActive(false);
                 }
-                Debug.Log("nam----" + childern.gameObject.name);
+                Debug.Log("nam----" + child.gameObject.name);
 
             }
          
@@ -144,8 +144,8 @@ public class Player_Raycast : MonoBehaviour
             // The kill is already counted here, so the completion check sees it.
             Check_LevelComplition();
             // The 6 s delay keeps the body in the scene while the Death animation plays.
-            Destroy(Hitt.collider.gameObject, 6);
-            Hitt.collider.tag = "Untagged";
+            Destroy(hit.collider.gameObject, 6);
+            hit.collider.tag = "Untagged";
            
         }
     }
@@ -155,7 +155,7 @@ public class Player_Raycast : MonoBehaviour
     }
     public void Car_Character()
     {
-        Control_shift(Name_Value);
+        Control_shift(Vehicle_Name);
     }
     /// <summary>
     /// Static and public, so it keeps the last entered vehicle's number after leaving.
@@ -163,11 +163,11 @@ public class Player_Raycast : MonoBehaviour
     public static int Vehicleno = 0;
     /// <summary>
     /// Names must match the case labels and the child names under Vehicles_All exactly. Any other
-    /// name, including a null Name_Value, does nothing.
+    /// name, including a null Vehicle_Name, does nothing.
     /// </summary>
-    public void Control_shift(string namee)
+    public void Control_shift(string vehicleName)
     {
-        switch (namee)
+        switch (vehicleName)
         {
             case "Sport Coupe":
                 // Each case differs only in this number and the name it matches. The numbers do
@@ -184,7 +184,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         // With duplicate child names, the last match wins. The vehicle needs at
                         // least one child, or GetChild(0) throws.
@@ -204,7 +204,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Debug.Log("anderaagya");
                         Hunter.transform.parent = vchild.gameObject.transform;
@@ -224,7 +224,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -242,7 +242,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -260,7 +260,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -278,7 +278,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -296,7 +296,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -314,7 +314,7 @@ public class Player_Raycast : MonoBehaviour
                 Hunter.SetActive(false);
                 foreach (Transform vchild in Vehicles_All.transform)
                 {
-                    if (vchild.gameObject.name.Equals(namee))
+                    if (vchild.gameObject.name.Equals(vehicleName))
                     {
                         Hunter.transform.parent = vchild.gameObject.transform;
                         Hunter.transform.position = vchild.gameObject.transform.GetChild(0).transform.position;
@@ -334,10 +334,10 @@ public class Player_Raycast : MonoBehaviour
         {
            
                    control_shift_butten.SetActive(true);
-            // Name_Value keeps the last vehicle touched even after the button is hidden.
+            // Vehicle_Name keeps the last vehicle touched even after the button is hidden.
             // Car_Character then enters that vehicle.
-            Name_Value = stay.gameObject.name.ToString();
-            Debug.Log("------------------------------" + Name_Value);
+            Vehicle_Name = stay.gameObject.name.ToString();
+            Debug.Log("------------------------------" + Vehicle_Name);
         }
         else
         {
