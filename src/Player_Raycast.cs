@@ -336,7 +336,7 @@ public class Player_Raycast : MonoBehaviour
                    control_shift_butten.SetActive(true);
             // Vehicle_Name keeps the last vehicle touched even after the button is hidden.
             // Car_Character then enters that vehicle.
-            Vehicle_Name = stay.gameObject.name.ToString();
+            Vehicle_Name = stay.gameObject.name;
             Debug.Log("------------------------------" + Vehicle_Name);
         }
         else
