@@ -6,8 +6,8 @@ using Xunit;
 // The scene and Player_Raycast's counters are static: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The jobs, in the example's scene, each test in a new one.
-public class JobTests
+// The scripts at work in the example's scene, each test in a new one.
+public class HuntTests
 {
     Player_Raycast player;
 
